@@ -53,7 +53,7 @@ namespace Dalvetec
       // i_Replace is not a database column; it is computed per row below.
       dataTable.Columns.Add("i_Replace", System.Type.GetType("System.Int32"));
 
-      f_OK = GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, out ceReader, out s_SqlErrorMessage, out i_SqlError);
+      f_OK = GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, ref ceReader, ref s_SqlErrorMessage, ref i_SqlError);
       if (f_OK)
       {
         while (ceReader.Read())

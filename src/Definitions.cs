@@ -55,5 +55,13 @@ namespace Dalvetec {
     public static string defUnloadFmtManifestTXT = "UNLOADMANIFESTTXT";
     public static string defUnloadFmtSummitXML = "UNLOADSUMMITXML";
 
+    public class Table {
+      public static string CONFIG = "Config";
+    }
+
+    public class ConfigColumn {
+      public static string CODE = "s_Code";
+    }
+
   }
 }

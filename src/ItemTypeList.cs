@@ -51,7 +51,7 @@ namespace Dalvetec
       dataTable.Columns.Add("s_Code", System.Type.GetType("System.String"));
       dataTable.Columns.Add("s_Descr", System.Type.GetType("System.String"));
 
-      if ( GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, out ceReader, out s_SqlErrorMessage, out i_SqlError) )
+      if ( GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, ref ceReader, ref s_SqlErrorMessage, ref i_SqlError) )
       {
         while (ceReader.Read())
         {

@@ -57,7 +57,7 @@ namespace Dalvetec
       // i_Long1 is read as a string and converted by the Int32 column when the row is added.
       dataTable.Columns.Add("i_Long1", System.Type.GetType("System.Int32"));
 
-      f_OK = GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, out ceReader, out s_SqlErrorMessage, out i_SqlError);
+      f_OK = GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, ref ceReader, ref s_SqlErrorMessage, ref i_SqlError);
       if (f_OK && ceReader.HasRows)
       {
         while (ceReader.Read())

@@ -715,7 +715,7 @@ namespace Dalvetec
                     ", stamp_updated = '" + SqlText(ci.s_StampUpdated) +
                     "', i_Deleted = " + ci.i_Deleted.ToString() +
 
-                    "where s_Code = '" + SqlText(ci.s_Code) + "' and i_ConfigID = " + ci.i_ConfigID; 
+                    " where s_Code = '" + SqlText(ci.s_Code) + "' and i_ConfigID = " + ci.i_ConfigID; 
 
                 try
                 {
@@ -742,7 +742,7 @@ namespace Dalvetec
                 sCmd = "insert into " + sTable +
                     " (i_ConfigID, s_Code, s_Descr, s_Text1Qual, s_Text1, s_Text2Qual, s_Text2, s_Text3Qual, s_Text3, " +
                     "i_Long1, i_Long2, i_Long3, " +
-                    "i_Deleted, stamp_updated) values (" +
+                    "stamp_updated, i_Deleted) values (" +
                      ci.i_ConfigID.ToString() +
                     ", '" + SqlText(ci.s_Code) +
                     "', '" + SqlText(ci.s_Descr) +
@@ -975,6 +975,79 @@ namespace Dalvetec
 
 
         /// <summary>
+        /// Read the first item whose ID, original scan or replacement scan equals the scan
+        /// Not found returns false with sErrMessage empty, as SelectReturnStringCol does
+        /// </summary>
+        /// <param name="sScan"></param>
+        /// <param name="ic"></param>
+        /// <param name="sErrMessage"></param>
+        /// <param name="iErrCode"></param>
+        /// <returns></returns>
+        public bool ItemFindByScan(string sScan, ref ItemClass ic, ref string sErrMessage, ref int iErrCode)
+        {
+            sErrMessage = "";
+
+            bool bresult = true;
+
+            SqlCeCommand sqlComm = cesqlConn.CreateCommand();
+            try
+            {
+                SqlCeDataReader sqlRead = null;
+
+                sqlComm.CommandText = "select * from [Item] where s_ID = @scan or s_ScanOrig = @scan or s_ReplaceScan = @scan order by i_UniqueID";
+                sqlComm.Parameters.AddWithValue("@scan", sScan);
+
+                sqlRead = sqlComm.ExecuteReader();
+
+                if (sqlRead.Read()) //read the first row
+                {
+                    ic = new ItemClass();
+                    ic.i_UniqueID = Convert.ToInt32(sqlRead["i_UniqueID"]);
+                    ic.i_BatchID = Convert.ToInt32(sqlRead["i_BatchID"]);
+                    ic.i_Status = Convert.ToInt32(sqlRead["i_Status"]);
+                    ic.s_ID = sqlRead["s_ID"].ToString();
+                    ic.s_ScanOrig = sqlRead["s_ScanOrig"].ToString();
+                    ic.s_ReplaceScan = sqlRead["s_ReplaceScan"].ToString();
+                    ic.s_NewRegister = sqlRead["s_NewRegister"].ToString();
+                    ic.i_OutReading = Convert.ToInt32(sqlRead["i_OutReading"]);
+                    ic.s_RefQual1 = sqlRead["s_RefQual1"].ToString();
+                    ic.s_Ref1 = sqlRead["s_Ref1"].ToString();
+                    ic.s_RefQual2 = sqlRead["s_RefQual2"].ToString();
+                    ic.s_Ref2 = sqlRead["s_Ref2"].ToString();
+                    ic.s_RefQual3 = sqlRead["s_RefQual3"].ToString();
+                    ic.s_Ref3 = sqlRead["s_Ref3"].ToString();
+                    ic.s_DisposalSortingCode = sqlRead["s_DisposalSortingCode"].ToString();
+                    ic.s_ActionCode = sqlRead["s_ActionCode"].ToString();
+                    ic.s_ItemCode = sqlRead["s_ItemCode"].ToString();
+                    ic.s_DiagnosisCode = sqlRead["s_DiagnosisCode"].ToString();
+                    ic.s_StampUpdated = sqlRead["stamp_updated"].ToString();
+                    ic.i_Deleted = Convert.ToInt32(sqlRead["i_Deleted"]);
+                    bresult = true;
+                }
+                else
+                {
+                    bresult = false;
+                }
+
+                sqlRead.Close();
+                sqlRead.Dispose();
+
+                sqlComm.Dispose();
+            }
+            catch (SqlCeException SqlExp)
+            {
+                sErrMessage = SqlExp.ToString();
+                iErrCode = SqlExp.HResult;
+
+                bresult = false;
+            }
+
+
+            return (bresult);
+        }
+
+
+        /// <summary>
         /// Flip all loaded items (status 1 or 2) to unloaded and tag them with the unload group
         /// 
         /// 
@@ -1068,7 +1141,7 @@ namespace Dalvetec
                 sCmd = "insert into " + sTable +
                     " (i_ConfigID, s_Code, s_Descr, s_Text1Qual, s_Text1, s_Text2Qual, s_Text2, s_Text3Qual, s_Text3, " +
                     "i_Long1, i_Long2, i_Long3, " +
-                    "i_Deleted, stamp_updated) values (" +
+                    "stamp_updated, i_Deleted) values (" +
                      ci.i_ConfigID.ToString() +
                     ", '" + SqlText(ci.s_Code) +
                     "', '" + SqlText(ci.s_Descr) +

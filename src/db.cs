@@ -54,7 +54,7 @@ namespace Dalvetec
             string tableName = "Config";
             // The ConfigID literal selects which group of Config rows forms this list; only rows
             // not flagged deleted are loaded, ordered by i_Long1 so the table keeps display order.
-            string whereExpr = "i_ConfigID = " + 0x7a6 + " and i_Deleted = 0";
+            string whereExpr = "i_ConfigID = " + (int)Definitions.eConfigID.Destination + " and i_Deleted = 0";
             string fieldExpr = "i_UniqueID, s_Code, s_Descr";
             string orderExpr = "i_Long1";
             int count = 0;
