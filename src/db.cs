@@ -52,7 +52,7 @@ namespace Dalvetec
             bool flag = true;
             SqlCeDataReader sqlReader = null;
             string tableName = "Config";
-            // The ConfigID literal selects which group of Config rows forms this list; only rows
+            // The Destination ConfigID selects which group of Config rows forms this list; only rows
             // not flagged deleted are loaded, ordered by i_Long1 so the table keeps display order.
             string whereExpr = "i_ConfigID = " + (int)Definitions.eConfigID.Destination + " and i_Deleted = 0";
             string fieldExpr = "i_UniqueID, s_Code, s_Descr";
