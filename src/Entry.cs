@@ -291,16 +291,13 @@ namespace Dalvetec
 			foreach (DataRow dr in dataTable.Rows)
 				comboBox.Items.Add(dr["s_Descr"].ToString());
 			GlobalVars.lastusedList.GetValue(s_LastUsedCode, out i_Index);
-			if (i_Index < 0 || i_Index >= comboBox.Items.Count)
+			if (i_Index >= comboBox.Items.Count)
 				i_Index = 0;
-			if (comboBox.Items.Count > 0)
-				comboBox.SelectedIndex = i_Index;
+			comboBox.SelectedIndex = i_Index;
 		}
 
 		private bool IsReplaceAction()
 		{
-			if (comboAction.SelectedIndex < 0)
-				return false;
 			return Convert.ToInt32(GlobalVars.actionList.dataTable.Rows[comboAction.SelectedIndex]["i_Replace"]) == 1;
 		}
 

@@ -144,9 +144,9 @@ namespace Dalvetec
 			string messageBoxCaption;
 			string messageBoxText;
 			MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
-			bool b_SimpleCSV = IsSettingOn(Definitions.defUnloadFmtSimpleCSV);
-			bool b_ManifestTXT = IsSettingOn(Definitions.defUnloadFmtManifestTXT);
-			bool b_SummitXML = IsSettingOn(Definitions.defUnloadFmtSummitXML);
+			bool b_SimpleCSV = Settings.IsSettingOn(Definitions.defUnloadFmtSimpleCSV);
+			bool b_ManifestTXT = Settings.IsSettingOn(Definitions.defUnloadFmtManifestTXT);
+			bool b_SummitXML = Settings.IsSettingOn(Definitions.defUnloadFmtSummitXML);
 			string s_Error = "";
 			int i_Error = 0;
 
@@ -181,8 +181,7 @@ namespace Dalvetec
 
 			string result = "Unloaded " + dataTable.Rows.Count + " items, group " + i_GroupNo + "\r\n";
 			try {
-				if (!Directory.Exists(Definitions.defXFERFolder))
-					Directory.CreateDirectory(Definitions.defXFERFolder);
+				Directory.CreateDirectory(Definitions.defXFERFolder);
 				if (b_SimpleCSV) {
 					File.WriteAllLines(Definitions.defXFERFolder + Definitions.defSimpleCSVItemUnloadFileName, ItemLines(dataTable, ",", false));
 					result += Definitions.defSimpleCSVItemUnloadFileName + "\r\n";
@@ -295,13 +294,6 @@ namespace Dalvetec
 		private static bool Number(string[] fields, int i, ref int i_Value)
 		{
 			return (i >= fields.Length) || int.TryParse(fields[i].Trim(), out i_Value);
-		}
-
-		private bool IsSettingOn(string s_Code)
-		{
-			string myString = "";
-			GlobalVars.settingList.GetSetting(s_Code, ref myString);
-			return (myString.ToUpper() == "TRUE");
 		}
 
 		//---------------------------------------------------------------------------

@@ -169,9 +169,9 @@ namespace Dalvetec
 		//---------------------------------------------------------------------------
 		//	Function:   IsSettingOn
 		//
-		//	Purpose:    true when the setting reads "TRUE" in any case
+		//	Purpose:    true when the setting reads "TRUE" in any case; Load/Unload asks it too
 		//---------------------------------------------------------------------------
-		private bool IsSettingOn(string s_Code)
+		internal static bool IsSettingOn(string s_Code)
 		{
 			string myString = "";
 			GlobalVars.settingList.GetSetting(s_Code, ref myString);

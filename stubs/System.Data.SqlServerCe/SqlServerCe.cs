@@ -7,7 +7,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
 {
-    public enum ResultSetOptions { None = 0, Updatable = 1, Scrollable = 2, Sensitive = 4, Insensitive = 8 }
+    public enum ResultSetOptions { None = 0, Scrollable = 2 }
 
     public class SqlCeException : Exception
     {
@@ -42,7 +42,7 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeConnection : IDisposable
+    public class SqlCeConnection
     {
         private string sPath;
         internal SqliteConnection sqliteConn;
@@ -80,11 +80,6 @@ namespace System.Data.SqlServerCe
             if (sqliteConn != null)
                 sqliteConn.Close();
             sqliteConn = null;
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         public SqlCeCommand CreateCommand()
@@ -126,8 +121,6 @@ namespace System.Data.SqlServerCe
         // SQLite numbers a row itself only in an INTEGER primary key, so INT IDENTITY becomes that.
         private SqliteCommand Prepared()
         {
-            if (ceConn.sqliteConn == null)
-                throw new SqlCeException("The connection is not open.", null);
             sqliteCmd.Connection = ceConn.sqliteConn;
             sqliteCmd.CommandText = Regex.Replace(CommandText, @"\bINT\s+IDENTITY\b", "INTEGER", RegexOptions.IgnoreCase);
             return sqliteCmd;
