@@ -260,6 +260,7 @@ namespace Dalvetec
 		{
 			LoadUnload LU = new LoadUnload();
 			LU.ShowDialog();
+			LU.Dispose();
 			// The counts are refreshed after Load/Unload, since the total and the status can
 			// change there. The Settings dialog does not refresh them.
 			UpdateStats();
@@ -269,6 +270,7 @@ namespace Dalvetec
 		{
 			Settings Stg = new Settings();
 			Stg.ShowDialog();
+			Stg.Dispose();
 		}
 		#endregion
 
@@ -333,6 +335,7 @@ namespace Dalvetec
             // ready to begin the scanning process
 			Entry ent = new Entry();
 			ent.ShowDialog();
+			ent.Dispose();
 			// The counts are refreshed after scanning so that the display reflects any items
 			// processed in the session.
 			UpdateStats();

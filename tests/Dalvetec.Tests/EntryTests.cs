@@ -33,16 +33,20 @@ namespace Dalvetec.Tests
         [Fact]
         public void ScanSavesTheItemWithTheChosenCodes()
         {
-            Open(false);
-            Find<ComboBox>(dialog, "comboDiagnosis").SelectedIndex = 1;
-            Assert.Equal("", Save("ITEM002", 0, ""));
+            Modal<Entry>(Find<Button>(Home, "buttonContinue").PerformClick, delegate(Entry ent) {
+                dialog = ent;
+                Find<ComboBox>(dialog, "comboDiagnosis").SelectedIndex = 1;
+                Assert.Equal("", Save("ITEM002", 0, ""));
+                Assert.Equal("Saved ITEM002\r\nScrap", Find<Label>(dialog, "labelLast").Text);
+                Assert.Equal("", Find<TextBox>(dialog, "textScan").Text);
+                Click(dialog, "buttonDone");
+            });
             Assert.Equal("1", Column("ITEM002", "i_Status"));
             Assert.Equal("REP", Column("ITEM002", "s_ActionCode"));
             Assert.Equal("PUMP", Column("ITEM002", "s_ItemCode"));
             Assert.Equal("LEAK", Column("ITEM002", "s_DiagnosisCode"));
-            Assert.Equal("Saved ITEM002\r\nScrap", Find<Label>(dialog, "labelLast").Text);
-            Assert.Equal("", Find<TextBox>(dialog, "textScan").Text);
-            dialog.Close();
+            Assert.Equal("1", Find<TextBox>(Home, "textProcessed").Text);
+            Assert.True(Opened.IsDisposed);
         }
 
         [Fact]

@@ -37,6 +37,9 @@ namespace Dalvetec.Tests
             Assert.Equal(2, GlobalVars.destinationList.dataTable.Rows.Count);
             Assert.Equal(2, Count("A"));
             Assert.Equal("B", Column("ITEM002", "s_DisposalSortingCode"));
+            Assert.Equal("Loaded", Find<TextBox>(Home, "textStatus").Text);
+            Assert.Equal("2", Find<TextBox>(Home, "textCount").Text);
+            Assert.True(Opened.IsDisposed);
         }
 
         [Fact]

@@ -8,12 +8,12 @@ namespace Dalvetec.Tests
         [Fact]
         public void SaveWritesTheBoxesAndReloadsTheSettings()
         {
-            using (Settings dialog = new Settings()) {
-                dialog.Show();
+            Modal<Settings>(Home.Menu.MenuItems[1].PerformClick, delegate(Settings dialog) {
                 Find<CheckBox>(dialog, "checkAddOn").Checked = true;
                 Find<CheckBox>(dialog, "checkSimpleCSV").Checked = true;
                 Click(dialog, "buttonSave");
-            }
+            });
+            Assert.True(Opened.IsDisposed);
             string s_Value = "";
             GlobalVars.settingList.GetSetting(Definitions.defAddOnPermitted, ref s_Value);
             Assert.Equal("TRUE", s_Value);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -26,6 +27,7 @@ namespace Dalvetec.Tests
 
         internal string Folder;
         internal Main Home;
+        internal Form Opened;
 
         public TestHome()
         {
@@ -78,17 +80,53 @@ namespace Dalvetec.Tests
             return captions;
         }
 
-        // Writes the two load files and runs Load in the Load/Unload dialog.
+        // Runs open, which shows a T as a modal dialog; acts on that dialog, closes it and keeps it
+        // in Opened. A failure inside act is thrown again once open has returned.
+        internal void Modal<T>(Action open, Action<T> act) where T : Form
+        {
+            Exception error = null;
+            Opened = null;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate {
+                foreach (Form form in Application.OpenForms)
+                    if (form is T)
+                        Opened = form;
+                if (Opened == null)
+                    return;
+                timer.Stop();
+                try {
+                    act((T)Opened);
+                }
+                catch (Exception e) {
+                    error = e;
+                }
+                Opened.Close();
+            };
+            timer.Start();
+            try {
+                Messages(open);
+            }
+            finally {
+                timer.Stop();
+                timer.Dispose();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        // Writes the two load files and runs Load in the Load/Unload dialog that Home's menu opens.
         internal string Load(string configLines, string itemLines)
         {
+            string result = "";
             Directory.CreateDirectory(Definitions.defXFERFolder);
             File.WriteAllText(Definitions.defXFERFolder + Definitions.defConfigLoadFileName, configLines);
             File.WriteAllText(Definitions.defXFERFolder + Definitions.defItemLoadFileName, itemLines);
-            using (LoadUnload dialog = new LoadUnload()) {
-                dialog.Show();
+            Modal<LoadUnload>(Home.Menu.MenuItems[0].PerformClick, delegate(LoadUnload dialog) {
                 Click(dialog, "buttonLoad");
-                return Find<TextBox>(dialog, "textResult").Text;
-            }
+                result = Find<TextBox>(dialog, "textResult").Text;
+            });
+            return result;
         }
 
         internal static int Count(string s_CountType)
