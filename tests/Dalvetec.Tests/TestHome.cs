@@ -56,19 +56,12 @@ namespace Dalvetec.Tests
             return Messages(Find<Button>(form, name).PerformClick);
         }
 
-        // Runs the action, closing the message boxes it shows; returns their captions.
-        internal static string Messages(Action action)
+        // Runs the action while tick is called every 50 ms.
+        static void WithTimer(EventHandler tick, Action action)
         {
-            string captions = "";
             Timer timer = new Timer();
             timer.Interval = 50;
-            timer.Tick += delegate {
-                foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
-                    if (form.GetType().Name == "MessageBoxForm") {
-                        captions += form.Text + ";";
-                        form.Close();
-                    }
-            };
+            timer.Tick += tick;
             timer.Start();
             try {
                 action();
@@ -77,6 +70,19 @@ namespace Dalvetec.Tests
                 timer.Stop();
                 timer.Dispose();
             }
+        }
+
+        // Runs the action, closing the message boxes it shows; returns their captions.
+        internal static string Messages(Action action)
+        {
+            string captions = "";
+            WithTimer(delegate {
+                foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+                    if (form.GetType().Name == "MessageBoxForm") {
+                        captions += form.Text + ";";
+                        form.Close();
+                    }
+            }, action);
             return captions;
         }
 
@@ -86,31 +92,21 @@ namespace Dalvetec.Tests
         {
             Exception error = null;
             Opened = null;
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate {
+            WithTimer(delegate(object timer, EventArgs e) {
                 foreach (Form form in Application.OpenForms)
                     if (form is T)
                         Opened = form;
                 if (Opened == null)
                     return;
-                timer.Stop();
+                ((Timer)timer).Stop();
                 try {
                     act((T)Opened);
                 }
-                catch (Exception e) {
-                    error = e;
+                catch (Exception exc) {
+                    error = exc;
                 }
                 Opened.Close();
-            };
-            timer.Start();
-            try {
-                Messages(open);
-            }
-            finally {
-                timer.Stop();
-                timer.Dispose();
-            }
+            }, delegate { Messages(open); });
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
