@@ -37,7 +37,8 @@ namespace Dalvetec
     }
 
     /// <summary>
-    /// Unlike the other lists, this returns the select result, so a database error reports false.
+    /// Returns the select result, so a database error reports false, as in the action, setting and
+    /// destination lists.
     /// </summary>
     private Boolean LoadDataTable()
     {
@@ -58,7 +59,7 @@ namespace Dalvetec
       dataTable.Columns.Add("i_Long1", System.Type.GetType("System.Int32"));
 
       f_OK = GlobalVars.dbi.SelectReturnReader(f_Table, f_Condition, f_Order, f_Field, ref ceReader, ref s_SqlErrorMessage, ref i_SqlError);
-      if (f_OK && ceReader.HasRows)
+      if (f_OK)
       {
         while (ceReader.Read())
         {
@@ -77,8 +78,7 @@ namespace Dalvetec
     }
 
     /// <summary>
-    /// Each row is written separately, and f_OK holds only the last write's result, so an earlier
-    /// failure is hidden when a later one succeeds.
+    /// Each row is written separately; f_OK is false when any of the writes failed.
     /// </summary>
     private Boolean SaveDataTable()
     {
@@ -94,19 +94,19 @@ namespace Dalvetec
         configClass.i_ConfigID = (int) Definitions.eConfigID.LastUsed;
         configClass.s_Code    = dr["s_Code"].ToString();
         configClass.i_Long1   = Convert.ToInt32(dr["i_Long1"].ToString());
-        f_OK      = GlobalVars.dbi.LastUsedAddorUpdate(configClass, ref s_Error, ref i_Error);
+        if (!GlobalVars.dbi.LastUsedAddorUpdate(configClass, ref s_Error, ref i_Error))
+          f_OK = false;
       }
 
       return f_OK;
     }
 
     /// <summary>
-    /// A missing code still returns true with i_Value 0, so callers cannot tell an absent entry
-    /// from a stored zero.
+    /// A missing code returns false with i_Value 0.
     /// </summary>
     public Boolean GetValue(string s_Code, out int i_Value)
     {
-      Boolean f_OK = true;
+      Boolean f_OK = false;
 
       i_Value = 0;
 

@@ -399,9 +399,9 @@ namespace Dalvetec
             int cError=0;
             string excpMessage = "";
 
-			// The counts are cleared before any database work. If creating or connecting fails and
-			// the method returns early, the globals read zero while the text boxes keep their
-			// previous values.
+			// The counts are cleared before any database work. If creating, connecting or counting
+			// fails and the method returns early, the globals read zero while the text boxes keep
+			// their previous values.
 			GlobalVars.i_ProcessedCount = 0;
 			GlobalVars.i_PopulationCount = 0;
 
@@ -429,7 +429,14 @@ namespace Dalvetec
             successful = GlobalVars.dbi.GetItemCount("A", ref GlobalVars.i_PopulationCount, ref buffer, ref cError);
             // The "P" query fills the processed count in the same way that the "A" query filled
             // the population count.
-            successful = GlobalVars.dbi.GetItemCount("P", ref GlobalVars.i_ProcessedCount, ref buffer, ref cError);
+            if (successful)
+                successful = GlobalVars.dbi.GetItemCount("P", ref GlobalVars.i_ProcessedCount, ref buffer, ref cError);
+            if (!successful) {
+                string messageBoxCaption = "UpdateStats - Item Count";
+                MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
+                MessageBox.Show(buffer, messageBoxCaption, messageBoxButtons, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                return;
+            }
 
             // update the display fields
             textCount.Text = GlobalVars.i_PopulationCount.ToString();

@@ -115,10 +115,12 @@ namespace Dalvetec
             {
                 // Create the database
 
-                SqlCeEngine engine = new SqlCeEngine("Data Source = " + sDBFolder + sDBName);    //Create the database
-                // CreateDatabase fails with a SqlCeException when the file already exists, so
-                // callers check DoesDatabaseExist first.
-                engine.CreateDatabase();
+                using (SqlCeEngine engine = new SqlCeEngine("Data Source = " + sDBFolder + sDBName))    //Create the database
+                {
+                    // CreateDatabase fails with a SqlCeException when the file already exists, so
+                    // callers check DoesDatabaseExist first.
+                    engine.CreateDatabase();
+                }
                              
             }
 
@@ -369,9 +371,9 @@ namespace Dalvetec
 
                 if (sqlRead.Read()) //read the row
                 {
-                    // Only the first row is read. A DBNull value makes Convert.ToInt32 throw
-                    // InvalidCastException, which is not caught here.
-                    iResult = Convert.ToInt32(sqlRead[sColName]);
+                    // Only the first row is read. A DBNull value reads as 0, as SelectReturnStringCol
+                    // reads it as an empty string.
+                    iResult = (sqlRead[sColName] is DBNull) ? 0 : Convert.ToInt32(sqlRead[sColName]);
                     bresult = true;
                 }
                 else
@@ -723,17 +725,19 @@ namespace Dalvetec
                     // the same open database.
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 
                 }
 
 
-                // Counted even when the update returned false, unlike ItemAddorUpdate, which
-                // counts only on success.
-                iCountUpdated += 1;
+                // Counted only on success, as in ItemAddorUpdate.
+                if (bresult)
+                    iCountUpdated += 1;
             }
 
             else //add a new row
@@ -762,14 +766,17 @@ namespace Dalvetec
                 {
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 
                 }
 
-                iCountAdded += 1;
+                if (bresult)
+                    iCountAdded += 1;
             }
 
             return (bresult);
@@ -828,8 +835,10 @@ namespace Dalvetec
                 {
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 
@@ -869,8 +878,10 @@ namespace Dalvetec
                 {
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 
@@ -923,8 +934,10 @@ namespace Dalvetec
             {
                 bresult = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
             }
-            catch
+            catch (Exception e)
             {
+                sErrMessage = e.ToString();
+                iErrCode = e.HResult;
                 bresult = false;
                 return (bresult);
 
@@ -962,8 +975,10 @@ namespace Dalvetec
             {
                 bresult = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
             }
-            catch
+            catch (Exception e)
             {
+                sErrMessage = e.ToString();
+                iErrCode = e.HResult;
                 bresult = false;
                 return (bresult);
 
@@ -1078,8 +1093,10 @@ namespace Dalvetec
             {
                 bresult    = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
             }
-            catch
+            catch (Exception e)
             {
+                sErrMessage = e.ToString();
+                iErrCode = e.HResult;
                 bresult = false;
                 return (bresult);
 
@@ -1126,8 +1143,10 @@ namespace Dalvetec
                 {
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 
@@ -1161,8 +1180,10 @@ namespace Dalvetec
                 {
                     bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
                 }
-                catch
+                catch (Exception e)
                 {
+                    sErrMessage = e.ToString();
+                    iErrCode = e.HResult;
                     bresult = false;
                     return (bresult);
 

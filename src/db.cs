@@ -62,9 +62,9 @@ namespace Dalvetec
             this.dataTable.Columns.Add("i_UniqueID", Type.GetType("System.Int32"));
             this.dataTable.Columns.Add("s_Code", Type.GetType("System.String"));
             this.dataTable.Columns.Add("s_Descr", Type.GetType("System.String"));
-            // A failed select leaves the table empty with its columns defined, yet the method
-            // still returns true, so callers cannot tell failure from no rows.
-            if (GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref count))
+            // A failed select leaves the table empty with its columns defined and returns false.
+            flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref count);
+            if (flag)
             {
                 while (sqlReader.Read())
                 {
@@ -131,9 +131,8 @@ namespace Dalvetec
             this.dataTable.Columns.Add("s_Descr", Type.GetType("System.String"));
             this.dataTable.Columns.Add("s_Text1", Type.GetType("System.String"));
             flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref count);
-            // HasRows is checked here but not in DestinationList; an empty result leaves the
-            // reader unclosed in this path while still returning true.
-            if (flag && sqlReader.HasRows)
+            // An empty result reads no rows, and the reader is closed all the same.
+            if (flag)
             {
                 while (sqlReader.Read())
                 {

@@ -18,7 +18,7 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeEngine
+    public class SqlCeEngine : IDisposable
     {
         private string sPath;
 
@@ -39,6 +39,11 @@ namespace System.Data.SqlServerCe
             {
                 throw new SqlCeException(e.Message, e);
             }
+        }
+
+        // The engine holds only the file's path, so there is nothing to release.
+        public void Dispose()
+        {
         }
     }
 
@@ -169,11 +174,6 @@ namespace System.Data.SqlServerCe
         internal SqlCeDataReader(SqliteDataReader reader)
         {
             sqliteRead = reader;
-        }
-
-        public bool HasRows
-        {
-            get { return sqliteRead.HasRows; }
         }
 
         public bool Read()
