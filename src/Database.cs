@@ -428,7 +428,7 @@ namespace Dalvetec
                 case "P":  //Pending
                     // Pending means any status other than 0, so loaded (1, 2) and unloaded (11,
                     // 12) rows all count.
-                    s_where = " where i_Status <> " + 0;
+                    s_where = " where i_Status <> " + (int)Definitions.eStatus.NotProcessed;
                     break;
                 case "A":  //do not filter
                     s_where = "";
@@ -1087,7 +1087,7 @@ namespace Dalvetec
             string smd = "update " + sTable +
                         " set i_Status = i_Status + " + 10 + ","+
             "s_UnloadGroup ='" + SqlText(s_UnloadGroup) + "'" +
-                        " where i_Status = " + 1 + " or i_Status = " + 2;
+                        " where i_Status = " + (int)Definitions.eStatus.Processed + " or i_Status = " + (int)Definitions.eStatus.ProcessedAsAdd;
 
             try
             {

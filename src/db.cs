@@ -121,7 +121,7 @@ namespace Dalvetec
             bool flag = true;
             SqlCeDataReader sqlReader = null;
             string tableName = "Config";
-            string whereExpr = "i_ConfigID = " + 7 + " and i_Deleted = 0";
+            string whereExpr = "i_ConfigID = " + (int)Definitions.eConfigID.Setting + " and i_Deleted = 0";
             string fieldExpr = "i_UniqueID, s_Code, s_Descr, s_Text1";
             string orderExpr = "i_Long1";
             int count = 0;
