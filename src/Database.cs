@@ -570,15 +570,10 @@ namespace Dalvetec
             SqlCeCommand sqlComm = cesqlConn.CreateCommand();
             sErrMessage = "";
 
-            SqlCeDataReader sqlReadLocal;
-
-
             bool bresult = true;
 
             try
             {
-                sqlReadLocal = null;
-
                 sqlComm.CommandText = "select " + sColumnList + " from " + sTable + " where " + sWhereClause;
                 
                 // sOrderBy must not be null; an empty string means no ordering.
@@ -589,9 +584,7 @@ namespace Dalvetec
                 // A scrollable result set lets the caller move both ways through the rows. The
                 // caller owns the reader and must close it; the command is disposed below while
                 // the reader stays open on the shared connection.
-                sqlReadLocal = sqlComm.ExecuteResultSet(ResultSetOptions.Scrollable);
-
-                sqlRead = sqlReadLocal;
+                sqlRead = sqlComm.ExecuteResultSet(ResultSetOptions.Scrollable);
 
                 
             }

@@ -305,12 +305,11 @@ namespace Dalvetec
 		{
 			SqlCeDataReader ceReader = null;
 			string f_Condition = "i_Status = " + (int)Definitions.eStatus.Processed + " or i_Status = " + (int)Definitions.eStatus.ProcessedAsAdd;
-			int count = 0;
 
 			foreach (string column in unloadColumns)
 				dataTable.Columns.Add(column, System.Type.GetType(column.StartsWith("i_") ? "System.Int32" : "System.String"));
 
-			if (!GlobalVars.dbi.SelectReturnReader("[Item]", f_Condition, "i_UniqueID", String.Join(", ", unloadColumns), ref ceReader, ref s_Error, ref count))
+			if (!GlobalVars.dbi.SelectReturnReader("[Item]", f_Condition, "i_UniqueID", String.Join(", ", unloadColumns), ref ceReader, ref s_Error, ref i_Error))
 				return false;
 			while (ceReader.Read()) {
 				DataRow dr = dataTable.NewRow();

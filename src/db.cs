@@ -57,22 +57,20 @@ namespace Dalvetec
             string whereExpr = "i_ConfigID = " + (int)Definitions.eConfigID.Destination + " and i_Deleted = 0";
             string fieldExpr = "i_UniqueID, s_Code, s_Descr";
             string orderExpr = "i_Long1";
-            int count = 0;
+            int errCode = 0;
             string errMsg = "";
             this.dataTable.Columns.Add("i_UniqueID", Type.GetType("System.Int32"));
             this.dataTable.Columns.Add("s_Code", Type.GetType("System.String"));
             this.dataTable.Columns.Add("s_Descr", Type.GetType("System.String"));
             // A failed select leaves the table empty with its columns defined and returns false.
-            flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref count);
+            flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref errCode);
             if (flag)
             {
                 while (sqlReader.Read())
                 {
-                    DataRowCollection rows = this.dataTable.Rows;
                     // Code and description are stored as strings via ToString, so a database null
                     // becomes an empty string and lookups compare by exact, case-sensitive match.
-                    object[] values = new object[] { sqlReader["i_UniqueID"], sqlReader["s_Code"].ToString(), sqlReader["s_Descr"].ToString() };
-                    rows.Add(values);
+                    this.dataTable.Rows.Add(sqlReader["i_UniqueID"], sqlReader["s_Code"].ToString(), sqlReader["s_Descr"].ToString());
                 }
                 sqlReader.Close();
                 sqlReader.Dispose();
@@ -124,21 +122,19 @@ namespace Dalvetec
             string whereExpr = "i_ConfigID = " + (int)Definitions.eConfigID.Setting + " and i_Deleted = 0";
             string fieldExpr = "i_UniqueID, s_Code, s_Descr, s_Text1";
             string orderExpr = "i_Long1";
-            int count = 0;
+            int errCode = 0;
             string errMsg = "";
             this.dataTable.Columns.Add("i_UniqueID", Type.GetType("System.Int32"));
             this.dataTable.Columns.Add("s_Code", Type.GetType("System.String"));
             this.dataTable.Columns.Add("s_Descr", Type.GetType("System.String"));
             this.dataTable.Columns.Add("s_Text1", Type.GetType("System.String"));
-            flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref count);
+            flag = GlobalVars.dbi.SelectReturnReader(tableName, whereExpr, orderExpr, fieldExpr, ref sqlReader, ref errMsg, ref errCode);
             // An empty result reads no rows, and the reader is closed all the same.
             if (flag)
             {
                 while (sqlReader.Read())
                 {
-                    DataRowCollection rows = this.dataTable.Rows;
-                    object[] values = new object[] { sqlReader["i_UniqueID"], sqlReader["s_Code"].ToString(), sqlReader["s_Descr"].ToString(), sqlReader["s_Text1"].ToString() };
-                    rows.Add(values);
+                    this.dataTable.Rows.Add(sqlReader["i_UniqueID"], sqlReader["s_Code"].ToString(), sqlReader["s_Descr"].ToString(), sqlReader["s_Text1"].ToString());
                 }
                 sqlReader.Close();
                 sqlReader.Dispose();
