@@ -903,16 +903,16 @@ namespace Dalvetec
         {
             bool bresult = true;
 
-            string stable = "[Item]";
+            string sTable = "[Item]";
 
 
 
             iErrCode = 0;
             sErrMessage = "";
 
-            string smd;
+            string sCmd;
 
-            smd = "update " + stable +
+            sCmd = "update " + sTable +
                         " set i_BatchID = " + ic.i_BatchID.ToString() +
                         ", i_Status = " + ic.i_Status.ToString() +
                         ", s_ReplaceScan = '" + SqlText(ic.s_ReplaceScan) + 
@@ -925,7 +925,7 @@ namespace Dalvetec
                         "where i_UniqueID = " + ic.i_UniqueID;
             try
             {
-                bresult = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
+                bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
             }
             catch (Exception e)
             {
@@ -961,12 +961,12 @@ namespace Dalvetec
 
 
             string sTable = "[Item]";
-            string smd = "update " + sTable +
+            string sCmd = "update " + sTable +
                         " set i_Status = " + i_Status.ToString() +
                         " where i_UniqueID = " + iUniqueID.ToString();
             try
             {
-                bresult = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
+                bresult = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
             }
             catch (Exception e)
             {
@@ -1077,14 +1077,14 @@ namespace Dalvetec
             // Adding 10 marks a row as unloaded while keeping its old status in the last digit: 1
             // becomes 11, 2 becomes 12. Since only statuses 1 and 2 are matched, running this
             // again does not change rows already unloaded.
-            string smd = "update " + sTable +
+            string sCmd = "update " + sTable +
                         " set i_Status = i_Status + " + 10 + ","+
             "s_UnloadGroup ='" + SqlText(s_UnloadGroup) + "'" +
                         " where i_Status = " + (int)Definitions.eStatus.Processed + " or i_Status = " + (int)Definitions.eStatus.ProcessedAsAdd;
 
             try
             {
-                bresult    = GlobalVars.dbi.ExecuteNonQuery(smd, ref sErrMessage, ref iErrCode);
+                bresult    = GlobalVars.dbi.ExecuteNonQuery(sCmd, ref sErrMessage, ref iErrCode);
             }
             catch (Exception e)
             {

@@ -113,7 +113,7 @@ namespace Dalvetec
 			this.textCount.ReadOnly = true;
 			this.textCount.Size = new System.Drawing.Size(62, 35);
 			this.textCount.TabIndex = 3;
-			this.textCount.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+			this.textCount.TextChanged += new System.EventHandler(this.textCount_TextChanged);
 			// 
 			// labelCount
 			// 
@@ -122,7 +122,7 @@ namespace Dalvetec
 			this.labelCount.Name = "labelCount";
 			this.labelCount.Size = new System.Drawing.Size(90, 33);
 			this.labelCount.Text = "Count";
-			this.labelCount.ParentChanged += new System.EventHandler(this.label2_ParentChanged);
+			this.labelCount.ParentChanged += new System.EventHandler(this.labelCount_ParentChanged);
 			// 
 			// textProcessed
 			// 
@@ -248,10 +248,10 @@ namespace Dalvetec
 
 		#region Events
 
-		private void label2_ParentChanged(object sender, System.EventArgs e) {
+		private void labelCount_ParentChanged(object sender, System.EventArgs e) {
 		}
 
-        private void textBox2_TextChanged(object sender, System.EventArgs e) {
+        private void textCount_TextChanged(object sender, System.EventArgs e) {
 
         }
 
@@ -454,15 +454,14 @@ namespace Dalvetec
             bool successful = true;
             int cError=0;
             string excpMessage = "";
-            string emMessage = "";
 
             // start database connection, if needed
             if (!GlobalVars.dbi.IsDBOpen()) {
                 successful = GlobalVars.dbi.ConnectDB(ref excpMessage, ref cError);
                 if (!successful) {
-                    emMessage = "LoadSupportTables - Connect Database";
-                    MessageBoxButtons cButton1 = MessageBoxButtons.OK;
-                    MessageBox.Show(excpMessage, emMessage, cButton1, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    string messageBoxCaption = "LoadSupportTables - Connect Database";
+                    MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
+                    MessageBox.Show(excpMessage, messageBoxCaption, messageBoxButtons, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     return;
                 }
             }
